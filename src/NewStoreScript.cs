@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The store menu panel; MainMenuManager only holds a reference to it.
+/// </summary>
+public class NewStoreScript : MonoBehaviour {
+}
