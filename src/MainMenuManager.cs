@@ -237,6 +237,8 @@ public class MainMenuManager : UGUI_SingeltonBase<MainMenuManager>
 
 		PushMenuAct(_menuAct);
 		hideTapdaqAd ();
+		Constant.CURRENT_LVL = id;
+		FindObjectOfType<GridBoxManager>().setTotalTroopCapacity(GameConstants.Troopcapacity[id - 1]);
 		OnLevelPressedEvent();
 
 	}

@@ -53,7 +53,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static event System.Action<string> OnLog = s => System.Console.WriteLine (s);
+		public static System.Action<string> OnLog = System.Console.WriteLine;
 
 		public static void Log (object message) { OnLog (message == null ? "Null" : message.ToString ()); }
 		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }

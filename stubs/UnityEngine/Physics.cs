@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics, only as much as bullets and rockets need: rigid bodies moved by
 // velocity and forces (no gravity), constant forces, sphere colliders, ignored pairs, and
-// OnCollisionEnter sent to both sides when a moving body first touches another collider. Moves are
-// swept, so a fast body cannot pass through a collider between two steps.
+// OnCollisionEnter sent to both sides when a moving body first touches a collider that is not itself
+// in flight. Moves are swept, so a fast body cannot pass through a collider between two steps.
+// Ignored pairs are dropped once either collider is inactive, as in Unity.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -69,8 +70,9 @@ namespace UnityEngine
 
 		internal static void Simulate (float dt)
 		{
+			ignored.RemoveWhere (p => !Live (p.Item1) || !Live (p.Item2));
 			touching.RemoveWhere (p => !Live (p.Item1) || !Live (p.Item2) || Vector3.Distance (p.Item1.Center, p.Item2.Center) > p.Item1.radius + p.Item2.radius);
-			List<Collider> colliders = Object.FindObjectsOfType<Collider> ().ToList ();
+			List<Collider> colliders = Object.FindObjectsOfType<Collider> ().Where (c => !InFlight (c)).ToList ();
 			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody> ()) {
 				if (!Live (body) || body.constraints == RigidbodyConstraints.FreezeAll)
 					continue;
@@ -99,6 +101,12 @@ namespace UnityEngine
 				if (hit != null)
 					Touch (own, hit);
 			}
+		}
+
+		static bool InFlight (Collider c)
+		{
+			Rigidbody body = c.GetComponent<Rigidbody> ();
+			return body != null && body.velocity != Vector3.zero && body.constraints != RigidbodyConstraints.FreezeAll;
 		}
 
 		// The earliest fraction of the move at which the two spheres touch, or 2 if they don't.
