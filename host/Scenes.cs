@@ -159,7 +159,7 @@ public static class Scenes
 			.Concat (Enumerable.Range (1, Copters).Select (i => Item (vehicleList.transform, GameConstants.TroopType.Helicopter, i, 600 + 200 * i, 4 + 2 * i))).ToArray ();
 		Buttons["soldier"] = new Press { Target = n => soldiers[n - 1].gameObject, Handler = n => selection.OnSoldierClick (n) };
 		Buttons["vehicle"] = new Press { Target = n => vehicles[n - 1].gameObject, Handler = n => selection.OnVehicleClick (n) };
-		Text[] prices = soldiers.Concat (vehicles).Select (t => Label ("Price", t.transform)).ToArray ();
+		Text[] prices = soldiers.Concat (vehicles).Select (t => Label (t.name + " price", t.transform)).ToArray ();
 
 		GameObject box = Make ("Box");
 		box.AddComponent<Image> ();

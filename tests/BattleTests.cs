@@ -1,0 +1,84 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : GameTest
+{
+	[Fact]
+	public void AWonBattleMovesThePlayerOnAndFlagsFlyOverBothArmies ()
+	{
+		ChooseLevel (1, 5);
+		Do ("tap go", "wait 3");
+		FlagManager flags = Find<FlagManager> ();
+		Assert.Equal ("Player", flags.PlayerFlag.transform.parent.tag);
+		Assert.Equal ("Enemy", flags.EnemyFlag.transform.parent.tag);
+		Assert.NotEqual (flags.FlagMaterial.mainTexture, flags.EnemyFlagMaterial.mainTexture);
+		WaitForResult (90);
+		GameplayUIController ui = Find<GameplayUIController> ();
+		Assert.True (ui.WinPanel.activeSelf);
+		Assert.Equal ("0", Text ("EnemyCount"));
+		Assert.Equal (Text ("PlayerCount"), Text ("Survivors"));
+		Assert.Equal (2, GameConstants.PLAYER_DATA.PlayerLevel);
+		Assert.Equal (2, CommonMethods.GetPlayerDate ().PlayerLevel);
+	}
+
+	[Fact]
+	public void PracticePitsArmyOneAgainstArmyTwoForFree ()
+	{
+		Do ("tap play", "wait 1", "tap practice", "wait 1", "tap soldier 3");
+		PlaceBoxes (1, 2);
+		Do ("tap army2", "wait 0.1", "tap soldier 1");
+		PlaceBoxes (1, 3);
+		Assert.Equal ("500", Text ("Coins"));
+		Do ("tap go", "wait 4");
+		PlayerTroopsController troops = Find<PlayerTroopsController> ();
+		Assert.Equal (2, troops.Players.Count);
+		Assert.Equal (3, troops.Enemies.Count);
+		Assert.All (troops.Enemies, e => Assert.False (e.GetComponent<TroopController> ().info.IsPlayer));
+		WaitForResult (120);
+		GameplayUIController ui = Find<GameplayUIController> ();
+		Assert.True (ui.WinPanel.activeSelf || ui.FailPanel.activeSelf);
+		Assert.Equal (1, CommonMethods.GetPlayerDate ().PlayerLevel);
+	}
+
+	[Fact]
+	public void TheResultScreenLeadsToRetryNextAndMenu ()
+	{
+		ChooseLevel (1, 5);
+		Do ("tap go", "wait 2");
+		Find<GameplayUIController> ().SetResult (true, null);
+		Do ("tap retry", "wait 3");
+		Assert.Equal ("GameplayScene", Engine.LoadedScene);
+		Assert.Equal (5, Find<PlayerTroopsController> ().Players.Count);
+		Find<GameplayUIController> ().SetResult (false, null);
+		Do ("tap next", "wait 1");
+		Assert.Equal ("Menus", Engine.LoadedScene);
+		Assert.True (Shown (Find<MainMenuManager> ().LevelsMap));
+		Do ("tap go", "wait 1");
+		Assert.Equal ("Menus", Engine.LoadedScene);
+		GameConstants.IsFromNextButton = false;
+		Application.LoadLevel ("GameplayScene");
+		Do ("wait 1");
+		Find<GameplayUIController> ().SetResult (false, null);
+		Do ("tap menu", "wait 1");
+		Assert.True (Shown (Find<MainMenuManager> ().MainMenuBottomBar));
+		Assert.False (GameConstants.IsFromNextButton);
+	}
+
+	[Fact]
+	public void TheLevelOneTutorialHoldsTheBattleUntilTheCameraZoomsIn ()
+	{
+		PreferenceManager.SetCompletedTutorialGameplay (0);
+		ChooseLevel (1, 5);
+		Do ("tap go", "wait 20");
+		Assert.False (Find<GameplayTutorial> ().TroopSpawner.activeSelf);
+		Assert.Empty (GameObject.FindGameObjectsWithTag ("Player"));
+		Do ("pinch 100 400");
+		Assert.True (Find<Camera> ().fieldOfView <= 25f);
+		Do ("wait 12");
+		Assert.Equal (5, GameObject.FindGameObjectsWithTag ("Player").Length);
+		Assert.Equal ("5", Text ("PlayerCount"));
+		WaitForResult (90);
+		Assert.Equal (1, PreferenceManager.GetCompletedTutorialGameplay ());
+	}
+}

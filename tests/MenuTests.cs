@@ -1,0 +1,74 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : GameTest
+{
+	[Fact]
+	public void PlayOpensTheLevelScreenAndBackReturnsToTheMainMenu ()
+	{
+		MainMenuManager menu = Find<MainMenuManager> ();
+		Assert.True (Shown (menu.MainMenuBottomBar));
+		Do ("tap play", "wait 1");
+		Assert.True (Shown (menu.LevelScreenBottomBar));
+		Assert.False (Shown (menu.MainMenuBottomBar));
+		Do ("tap back", "wait 1");
+		Assert.True (Shown (menu.MainMenuBottomBar));
+		Assert.False (Shown (menu.LevelScreenBottomBar));
+		Assert.Contains ("panels: TopBar, MainMenuBottomBar", Host.Look ());
+	}
+
+	[Fact]
+	public void PlacingATroopCostsItsPriceAndRemovingItRefundsIt ()
+	{
+		Do ("tap play", "wait 1", "tap single", "wait 2.5", "tap level 1", "wait 1", "tap soldier 2");
+		PlaceBoxes (3, 1);
+		Assert.Equal ("400", Text ("Coins"));
+		Assert.Equal ("1", Text ("SelectedTroops"));
+		Assert.Equal (3, GameConstants.PlayerSelectedTroops.Single ().PositionIndex);
+		PlaceBoxes (3, 1);
+		Assert.Equal ("500", Text ("Coins"));
+		Assert.Equal ("0", Text ("SelectedTroops"));
+		Assert.Empty (GameConstants.PlayerSelectedTroops);
+		Assert.Equal (500, CommonMethods.GetPlayerDate ().PlayerCoins);
+	}
+
+	[Fact]
+	public void LevelTwoNeedsExactlyItsCapacityAndBringsItsEnemies ()
+	{
+		ChooseLevel (2, 5);
+		Assert.Equal (2, Constant.CURRENT_LVL);
+		Assert.Equal ("7", Text ("TotalTroops"));
+		Do ("tap go", "wait 1");
+		Assert.Equal ("Menus", Engine.LoadedScene);
+		Assert.True (Find<TroopSelection> ().WarningText.activeSelf);
+		PlaceBoxes (6, 3);
+		Assert.Equal ("7", Text ("SelectedTroops"));
+		Do ("tap go", "wait 4");
+		Assert.Equal ("GameplayScene", Engine.LoadedScene);
+		PlayerTroopsController troops = Find<PlayerTroopsController> ();
+		Assert.Equal (7, troops.Players.Count);
+		Assert.Equal (4, troops.Enemies.Count);
+		Assert.Equal ("4", Text ("EnemyCount"));
+	}
+
+	[Fact]
+	public void AFirstRunsMenuTutorialLocksTheMenuUntilGo ()
+	{
+		Engine.Reset ();
+		FreshPrefs ();
+		Host.Start ();
+		Engine.Run (0.5f);
+		Assert.NotEqual ("", Do ("tap play"));
+		Engine.Run (3.5f);
+		Assert.NotEqual ("", Do ("tap coins"));
+		ChooseLevel (1, 5);
+		Assert.NotEqual ("", Do ("tap go"));
+		PlaceBoxes (6, 1);
+		Assert.Equal ("5", Text ("SelectedTroops"));
+		Assert.Equal ("", Do ("tap go", "wait 1"));
+		Assert.Equal ("GameplayScene", Engine.LoadedScene);
+		Assert.Equal (1, PreferenceManager.GetCompletedTutorial1 ());
+		Assert.Contains ("[GA] Tutorial:MenuTutorial:End", log);
+	}
+}
