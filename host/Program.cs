@@ -6,7 +6,12 @@ public static class Program
 	{
 		Host.Start ();
 		string line;
-		while ((line = Console.ReadLine ()) != null && line.Trim () != "quit")
-			Console.Write (Host.Command (line));
+		while ((line = Console.ReadLine ()) != null && line.Trim () != "quit") {
+			try {
+				Console.Write (Host.Command (line));
+			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
+				Console.WriteLine ("can't read: " + line);
+			}
+		}
 	}
 }
