@@ -25,7 +25,6 @@ namespace UnityEngine
 
 		public void SetFloat (string name, float value) { parameters[name] = value; }
 		public void SetBool (string name, bool value) { parameters[name] = value; }
-		public float GetFloat (string name) { object v; return parameters.TryGetValue (name, out v) ? (float)v : 0f; }
 		public bool GetBool (string name) { object v; return parameters.TryGetValue (name, out v) && (bool)v; }
 	}
 

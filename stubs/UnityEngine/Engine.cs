@@ -47,7 +47,6 @@ namespace UnityEngine
 		{
 			Time.deltaTime = Step;
 			Time.time += Step;
-			Time.frameCount++;
 			Input.NextFrame ();
 			foreach (Behaviour b in Live<Behaviour> ().ToList ())
 				if (!b.started && Runs (b)) {

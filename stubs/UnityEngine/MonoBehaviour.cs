@@ -48,7 +48,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime;
 		public static float time;
-		public static int frameCount;
 	}
 
 	public static class Debug

@@ -200,8 +200,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		public Vector3 position {
 			get { return parent == null ? localPosition : parent.position + parent.rotation * localPosition; }
 			set { localPosition = parent == null ? value : Quaternion.Inverse (parent.rotation) * (value - parent.position); }

@@ -45,9 +45,7 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 		public ContactPoint[] contacts;
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public static class Physics
@@ -135,7 +133,7 @@ namespace UnityEngine
 
 		static void Send (Collider to, Collider other, Vector3 point, Vector3 normal)
 		{
-			Collision c = new Collision { gameObject = other.gameObject, collider = other, contacts = new[] { new ContactPoint { point = point, normal = normal } } };
+			Collision c = new Collision { gameObject = other.gameObject, contacts = new[] { new ContactPoint { point = point, normal = normal } } };
 			foreach (MonoBehaviour m in to.gameObject.GetComponents<MonoBehaviour> ())
 				Engine.Call (m, "OnCollisionEnter", c);
 		}
