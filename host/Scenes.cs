@@ -54,21 +54,18 @@ public static class Scenes
 
 	static Sprite[] Sprites (int count) { return Enumerable.Range (0, count).Select (i => new Sprite ()).ToArray (); }
 
-	static void Tagged (string tag, params Type[] components)
+	static GameObject Tagged (string tag)
 	{
 		GameObject go = Make (tag);
 		go.tag = tag;
-		foreach (Type t in components)
-			go.AddComponent (t);
+		return go;
 	}
 
 	static void Sounds ()
 	{
-		Tagged ("SoundManager", typeof (AudioSource), typeof (SoundManagerScript));
-		SoundManagerScript sounds = GameObject.FindGameObjectWithTag ("SoundManager").GetComponent<SoundManagerScript> ();
-		sounds.Sources = new[] { sounds.GetComponent<AudioSource> () };
-		Tagged ("BGMusic", typeof (AudioSource));
-		GameObject.FindGameObjectWithTag ("BGMusic").GetComponent<AudioSource> ().Play ();
+		GameObject manager = Tagged ("SoundManager");
+		manager.AddComponent<SoundManagerScript> ().Sources = new[] { manager.AddComponent<AudioSource> () };
+		Tagged ("BGMusic").AddComponent<AudioSource> ().Play ();
 	}
 
 	// Stats rows: 10 soldiers, then in the vehicle table 8 tanks followed by the helicopters.
@@ -300,7 +297,7 @@ public static class Scenes
 		cam.AddComponent<PinchZoom> ().camera = cam.AddComponent<Camera> ();
 
 		Make ("BattleCenter").tag = "BattleCenter";
-		Tagged ("DieSound", typeof (AudioSource));
+		Tagged ("DieSound").AddComponent<AudioSource> ();
 		Sounds ();
 	}
 

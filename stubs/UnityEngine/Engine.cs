@@ -193,12 +193,18 @@ namespace UnityEngine
 				Deactivate (child.gameObject, false);
 		}
 
-		static void Disable (Behaviour b)
+		static void CallOnDisable (Behaviour b)
 		{
 			if (b.enabledCalled) {
 				b.enabledCalled = false;
 				Call (b, "OnDisable");
 			}
+		}
+
+		// Deactivation, unlike disabling, also ends the behaviour's coroutines.
+		static void Disable (Behaviour b)
+		{
+			CallOnDisable (b);
 			foreach (Coroutine c in coroutines.Where (c => c.owner == b))
 				c.done = true;
 		}
@@ -219,10 +225,8 @@ namespace UnityEngine
 				return;
 			if (b.enabled)
 				Awaken (b);
-			else if (b.enabledCalled) {
-				b.enabledCalled = false;
-				Call (b, "OnDisable");
-			}
+			else
+				CallOnDisable (b);
 		}
 
 		internal static void Keep (Object obj)
@@ -355,14 +359,11 @@ namespace UnityEngine
 			GameObject go = new GameObject (source.name);
 			go.tag = source.tag;
 			go.SetActive (source.activeSelf);
+			if (parent != null)
+				go.transform.parent = parent;
 			go.transform.localPosition = source.transform.localPosition;
 			go.transform.localRotation = source.transform.localRotation;
 			go.transform.localScale = source.transform.localScale;
-			if (parent != null) {
-				go.transform.parent = parent;
-				go.transform.localPosition = source.transform.localPosition;
-				go.transform.localRotation = source.transform.localRotation;
-			}
 			map[source] = go;
 			map[source.transform] = go.transform;
 			foreach (Component c in source.components) {
