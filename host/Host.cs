@@ -66,12 +66,29 @@ public static class Host
 			return "no button " + name + " " + n + "\n";
 		}
 		Button button = target == null ? null : target.GetComponent<Button> ();
-		if (button == null || !button.enabled || !target.activeInHierarchy)
+		if (button == null || !button.enabled || !target.activeInHierarchy || !OnScreen (target.transform))
 			return name + " can't be pressed now\n";
-		press.Handler (n);
+		try {
+			press.Handler (n);
+		} catch (Exception e) {
+			Debug.Log (e.GetType ().Name + ": " + e.Message + "\n" + e.StackTrace);
+		}
 		Engine.Frame ();
 		return "";
 	}
+
+	// The menu panels stay active and are slid off screen; a button is on screen when every panel above it is shown.
+	static bool OnScreen (Transform t)
+	{
+		for (; t != null; t = t.parent) {
+			AnimateTweenUsingPositionArray panel = t.GetComponent<AnimateTweenUsingPositionArray> ();
+			if (panel != null && !Shown (panel))
+				return false;
+		}
+		return true;
+	}
+
+	static bool Shown (AnimateTweenUsingPositionArray panel) { return panel.transform.localPosition == panel.Positions[1]; }
 
 	// One or two fingers move in a straight line over ten frames.
 	static void Gesture (Vector2 from0, Vector2 to0, Vector2? from1, Vector2? to1)
@@ -98,13 +115,21 @@ public static class Host
 	{
 		StringBuilder s = new StringBuilder ("[" + Engine.LoadedScene + "]\n");
 		string[] shown = UnityEngine.Object.FindObjectsOfType<AnimateTweenUsingPositionArray> ()
-			.Where (p => p.transform.localPosition == p.Positions[1]).Select (p => p.name).ToArray ();
+			.Where (Shown).Select (p => p.name).Concat (UnityEngine.Object.FindObjectsOfType<LevelWinFail> ().Select (p => p.name)).ToArray ();
 		if (shown.Length > 0)
 			s.Append ("panels: " + string.Join (", ", shown) + "\n");
+		GameObject holder = GameObject.FindGameObjectWithTag ("cameraholder");
+		if (holder != null) {
+			Vector3 p = holder.transform.position;
+			Camera cam = Camera ();
+			s.Append (string.Format (CultureInfo.InvariantCulture, "camera at {0:F1} {1:F1} {2:F1} turned {3:F0}, pitch {4:F0}, field of view {5:F1}\n",
+				p.x, p.y, p.z, holder.transform.eulerAngles.y, cam.transform.localEulerAngles.x, cam.fieldOfView));
+		}
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text> ().Where (t => t.enabled && t.text != ""))
 			s.Append (t.name + ": " + t.text + "\n");
 		foreach (TroopController troop in UnityEngine.Object.FindObjectsOfType<TroopController> ())
-			s.Append (troop.name + " " + (troop.info.IsPlayer ? "player" : "enemy") + " health " + Math.Max (0, troop.health.health) + "\n");
+			s.Append (troop.name + " " + (troop.info.IsPlayer ? "player" : "enemy") + " health " + Math.Max (0, troop.health.health)
+				+ (troop.GetComponentInChildren<FlagEmptyScript> () != null ? " flag" : "") + "\n");
 		return s.ToString ();
 	}
 }

@@ -115,7 +115,9 @@ public static class Scenes
 		Button ("single", menu.LevelScreenBottomBar.transform, n => menu.OnLevelPlayPressed ());
 		GameObject practice = Button ("practice", menu.LevelScreenBottomBar.transform, n => menu.OnSandBoxPressed ());
 		menu.LevelsMap.gameObject.AddComponent<ScrollRect> ();
-		GameObject[] levels = Enumerable.Range (1, GameConstants.LEVELS_IN_BUILD).Select (i => Button ("Level" + i, menu.LevelsMap.transform, null)).ToArray ();
+		GameObject[] levels = Enumerable.Range (1, GameConstants.LEVELS_IN_BUILD).Select (i => Make ("Level" + i, menu.LevelsMap.transform)).ToArray ();
+		foreach (GameObject level in levels)
+			level.AddComponent<Button> ();
 		Buttons["level"] = new Press { Target = n => levels[n - 1], Handler = n => menu.OnLevelSelected (n) };
 		Button ("buycoins", menu.CoinsFinishDialogue.transform, n => menu.OnBuyCoinsButtonClick ());
 		LevelUpScript levelUp = menu.LevelUp.gameObject.AddComponent<LevelUpScript> ();
@@ -154,8 +156,10 @@ public static class Scenes
 		TroopItem[] soldiers = Enumerable.Range (1, 10).Select (i => Item (soldierList.transform, GameConstants.TroopType.Soldier, i, 50 * i, (i + 1) / 2)).ToArray ();
 		TroopItem[] vehicles = Enumerable.Range (1, 8).Select (i => Item (vehicleList.transform, GameConstants.TroopType.Tank, i, 150 + 50 * i, i))
 			.Concat (Enumerable.Range (1, Copters).Select (i => Item (vehicleList.transform, GameConstants.TroopType.Helicopter, i, 600 + 200 * i, 4 + 2 * i))).ToArray ();
-		Buttons["soldier"] = new Press { Target = n => soldiers[n - 1].gameObject, Handler = n => selection.OnSoldierClick (n) };
-		Buttons["vehicle"] = new Press { Target = n => vehicles[n - 1].gameObject, Handler = n => selection.OnVehicleClick (n) };
+		// The tutorial's blocker covers both lists.
+		GameObject blocker = Make ("SoldierPanelBlocker", screen, false);
+		Buttons["soldier"] = new Press { Target = n => blocker.activeSelf ? null : soldiers[n - 1].gameObject, Handler = n => selection.OnSoldierClick (n) };
+		Buttons["vehicle"] = new Press { Target = n => blocker.activeSelf ? null : vehicles[n - 1].gameObject, Handler = n => selection.OnVehicleClick (n) };
 		Text[] prices = soldiers.Concat (vehicles).Select (t => Label (t.name + " price", t.transform)).ToArray ();
 
 		GameObject box = Make ("Box");
@@ -183,7 +187,7 @@ public static class Scenes
 		tutorial.TutorialPanel = Make ("TutorialPanel", canvas, false);
 		tutorial.textmesh = Label ("TutorialText", tutorial.TutorialPanel.transform);
 		tutorial.Hand = Make ("Hand", canvas, false);
-		tutorial.SoldierPanelBlocker = Make ("SoldierPanelBlocker", screen, false);
+		tutorial.SoldierPanelBlocker = blocker;
 		tutorial.ButtonsToDisable = new[] { back, coins, rate, flags, practice, offer, clear, home };
 		tutorial.GoButton = go;
 		tutorial.PlayButton = play;

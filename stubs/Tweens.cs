@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { linear, clamp }
+public enum LeanTweenType { clamp }
 
 public class LTDescr
 {
@@ -72,5 +72,10 @@ public class LeanTween : MonoBehaviour
 
 public class iTween
 {
-	public static void MoveTo (GameObject target, Vector3 position, float time) { LeanTween.Add (target, false, position, time); }
+	// A new move stops the one already running on that object.
+	public static void MoveTo (GameObject target, Vector3 position, float time)
+	{
+		LeanTween.cancel (target);
+		LeanTween.Add (target, false, position, time);
+	}
 }

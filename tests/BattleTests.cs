@@ -13,9 +13,9 @@ public class BattleTests : GameTest
 		Assert.Equal ("Player", flags.PlayerFlag.transform.parent.tag);
 		Assert.Equal ("Enemy", flags.EnemyFlag.transform.parent.tag);
 		Assert.NotEqual (flags.FlagMaterial.mainTexture, flags.EnemyFlagMaterial.mainTexture);
+		Assert.Equal (2, Host.Look ().Split (" flag\n").Length - 1);
 		WaitForResult (90);
-		GameplayUIController ui = Find<GameplayUIController> ();
-		Assert.True (ui.WinPanel.activeSelf);
+		Assert.Contains ("panels: WinPanel\n", Host.Look ());
 		Assert.Equal ("0", Text ("EnemyCount"));
 		Assert.Equal (Text ("PlayerCount"), Text ("Survivors"));
 		Assert.Equal (2, GameConstants.PLAYER_DATA.PlayerLevel);
@@ -80,5 +80,23 @@ public class BattleTests : GameTest
 		Assert.Equal ("5", Text ("PlayerCount"));
 		WaitForResult (90);
 		Assert.Equal (1, PreferenceManager.GetCompletedTutorialGameplay ());
+	}
+
+	[Fact]
+	public void AHelicopterKilledWhileClimbingFallsAndStaysDown ()
+	{
+		GameConstants.PLAYER_DATA.RankLevel = 6;
+		Do ("tap play", "wait 1", "tap practice", "wait 1", "tap vehicle 9");
+		PlaceBoxes (1, 1);
+		Do ("tap army2", "wait 0.1", "tap soldier 1");
+		PlaceBoxes (1, 1);
+		Do ("tap go", "wait 7");
+		CopterController copter = Find<CopterController> ();
+		Assert.InRange (copter.transform.position.y, 5f, 30f);
+		HealthController health = copter.GetComponent<HealthController> ();
+		health.getHitWithDamage (health.health);
+		float fallen = copter.transform.position.y - 40;
+		Engine.Run (3.5f);
+		Assert.Equal (fallen, copter.transform.position.y, 1);
 	}
 }

@@ -53,6 +53,7 @@ public class CameraTests : GameTest
 		Assert.Equal (-90f + 60 * 0.02f, touch.transform.position.z, 3);
 		Do ("pinch 100 140");
 		Assert.Equal (40f, cam.fieldOfView, 1);
+		Assert.Contains ("camera at 2.0 60.0 -88.8 turned 0, pitch 35, field of view 40.0\n", Host.Look ());
 
 		touch.isOrthographic = true;
 		cam.orthographic = true;

@@ -9,6 +9,7 @@ public class MenuTests : GameTest
 	{
 		MainMenuManager menu = Find<MainMenuManager> ();
 		Assert.True (Shown (menu.MainMenuBottomBar));
+		Assert.Equal ("level can't be pressed now\n", Do ("tap level 3"));
 		Do ("tap play", "wait 1");
 		Assert.True (Shown (menu.LevelScreenBottomBar));
 		Assert.False (Shown (menu.MainMenuBottomBar));
@@ -60,9 +61,11 @@ public class MenuTests : GameTest
 		Host.Start ();
 		Engine.Run (0.5f);
 		Assert.NotEqual ("", Do ("tap play"));
+		Assert.Equal ("single can't be pressed now\n", Do ("tap single"));
 		Engine.Run (3.5f);
 		Assert.NotEqual ("", Do ("tap coins"));
 		ChooseLevel (1, 5);
+		Assert.Equal ("soldier can't be pressed now\n", Do ("tap soldier 2"));
 		Assert.NotEqual ("", Do ("tap go"));
 		PlaceBoxes (6, 1);
 		Assert.Equal ("5", Text ("SelectedTroops"));
@@ -70,5 +73,14 @@ public class MenuTests : GameTest
 		Assert.Equal ("GameplayScene", Engine.LoadedScene);
 		Assert.Equal (1, PreferenceManager.GetCompletedTutorial1 ());
 		Assert.Contains ("[GA] Tutorial:MenuTutorial:End", log);
+	}
+
+	[Fact]
+	public void ATapOnNoButtonOrOnAFailingHandlerIsAnsweredAndPlayGoesOn ()
+	{
+		Assert.Equal ("no button Level1\n", Do ("tap Level1"));
+		Do ("tap coins", "wait 1", "tap offer 9");
+		Assert.Contains (log, l => l.StartsWith ("IndexOutOfRangeException"));
+		Assert.Equal ("", Do ("tap offer 1"));
 	}
 }

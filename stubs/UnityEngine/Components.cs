@@ -58,10 +58,7 @@ namespace UnityEngine
 		public Texture mainTexture;
 	}
 
-	public class TextMesh : Component
-	{
-		public string text = "";
-	}
+	public class TextMesh : Component { }
 
 	public class ParticleEmitter : Component
 	{
@@ -83,7 +80,7 @@ namespace UnityEngine
 		public RequireComponent (Type type) { }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{

@@ -381,7 +381,7 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != null && t != typeof (Component) && t != typeof (object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.Name == "isEnabled") && !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !typeof (Delegate).IsAssignableFrom (f.FieldType))
+					if ((f.IsPublic || f.Name == "isEnabled") && !f.IsInitOnly && !f.IsDefined (typeof (NonSerializedAttribute)) && !typeof (Delegate).IsAssignableFrom (f.FieldType))
 						yield return f;
 		}
 

@@ -38,7 +38,6 @@ namespace UnityEngine
 
 		public override bool Equals (object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2; }
-		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Vector2
@@ -55,8 +54,6 @@ namespace UnityEngine
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
 		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0f); }
-
-		public override string ToString () { return string.Format ("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Quaternion
@@ -183,8 +180,6 @@ namespace UnityEngine
 			Vector3 t = Vector3.Cross (u, v) * 2f;
 			return v + t * q.w + Vector3.Cross (u, t);
 		}
-
-		public override string ToString () { return eulerAngles.ToString (); }
 	}
 
 	public struct Color

@@ -1,5 +1,5 @@
-// Stand-in for Unity's MonoBehaviour, coroutines and yield instructions. The scheduling itself is
-// in Engine (Engine.cs).
+// Stand-in for Unity's MonoBehaviour, coroutines and yield instructions, Time and Debug. The
+// scheduling itself is in Engine (Engine.cs).
 using System.Collections;
 using System.Reflection;
 
@@ -32,17 +32,15 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForFixedUpdate : YieldInstruction { }
+	public class WaitForFixedUpdate { }
 
-	public class WaitForEndOfFrame : YieldInstruction { }
+	public class WaitForEndOfFrame { }
 
 	public static class Time
 	{

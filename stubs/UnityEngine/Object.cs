@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
+	public enum HideFlags { HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static implicit operator bool (Object o) { return !IsNull (o); }
 		public override bool Equals (object o) { return o is Object && this == (Object)o; }
 		public override int GetHashCode () { return base.GetHashCode (); }
-		public override string ToString () { return name; }
 
 		public static T Instantiate<T> (T original) where T : Object { return (T)Engine.Clone (original, null, null); }
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone (original, position, rotation); }
@@ -94,20 +93,20 @@ namespace UnityEngine
 		public T[] GetComponents<T> () { return All.Where (c => c is T && !c.destroyed).Cast<T> ().ToArray (); }
 		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T> ().FirstOrDefault (); }
 
-		public T[] GetComponentsInChildren<T> (bool includeInactive = false)
+		public T[] GetComponentsInChildren<T> ()
 		{
 			List<T> found = new List<T> ();
-			Collect (this, found, includeInactive);
+			Collect (this, found);
 			return found.ToArray ();
 		}
 
-		static void Collect<T> (GameObject go, List<T> found, bool includeInactive)
+		static void Collect<T> (GameObject go, List<T> found)
 		{
-			if (!includeInactive && !go.activeInHierarchy)
+			if (!go.activeInHierarchy)
 				return;
 			found.AddRange (go.All.Where (c => c is T && !c.destroyed).Cast<T> ());
 			foreach (Transform child in go.transform)
-				Collect (child.gameObject, found, includeInactive);
+				Collect (child.gameObject, found);
 		}
 
 		public T GetComponentInParent<T> ()
@@ -147,12 +146,8 @@ namespace UnityEngine
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
-		public Component GetComponent (Type type) { return owner.GetComponent (type); }
 		public T GetComponent<T> () { return owner.GetComponent<T> (); }
 		public T GetComponentInChildren<T> () { return owner.GetComponentInChildren<T> (); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return owner.GetComponentsInChildren<T> (includeInactive); }
-		public T GetComponentInParent<T> () { return owner.GetComponentInParent<T> (); }
-		public bool CompareTag (string t) { return owner.CompareTag (t); }
 		public void SendMessage (string method) { owner.SendMessage (method); }
 	}
 

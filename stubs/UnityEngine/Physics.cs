@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public RigidbodyConstraints constraints;
-		public float mass = 1f;
 		internal Vector3 force;
 
 		public void AddForce (Vector3 f) { force += f; }
@@ -53,15 +52,10 @@ namespace UnityEngine
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)> ();
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)> ();
 
-		public static void IgnoreCollision (Collider a, Collider b, bool ignore = true)
+		public static void IgnoreCollision (Collider a, Collider b)
 		{
-			if (ignore) {
-				ignored.Add ((a, b));
-				ignored.Add ((b, a));
-			} else {
-				ignored.Remove ((a, b));
-				ignored.Remove ((b, a));
-			}
+			ignored.Add ((a, b));
+			ignored.Add ((b, a));
 		}
 
 		static bool Live (Component c) { return c && c.gameObject.InScene && c.gameObject.activeInHierarchy; }
@@ -76,8 +70,8 @@ namespace UnityEngine
 					continue;
 				ConstantForce cf = body.GetComponent<ConstantForce> ();
 				if (cf != null && cf.enabled)
-					body.velocity += body.transform.rotation * cf.relativeForce * (dt / body.mass);
-				body.velocity += body.force * (dt / body.mass);
+					body.velocity += body.transform.rotation * cf.relativeForce * dt;
+				body.velocity += body.force * dt;
 				body.force = Vector3.zero;
 				if (body.velocity == Vector3.zero)
 					continue;
