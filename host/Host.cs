@@ -71,7 +71,7 @@ public static class Host
 		try {
 			press.Handler (n);
 		} catch (Exception e) {
-			Debug.Log (e.GetType ().Name + ": " + e.Message + "\n" + e.StackTrace);
+			Engine.LogException (e, button);
 		}
 		Engine.Frame ();
 		return "";
@@ -88,7 +88,7 @@ public static class Host
 		return true;
 	}
 
-	static bool Shown (AnimateTweenUsingPositionArray panel) { return panel.transform.localPosition == panel.Positions[1]; }
+	public static bool Shown (AnimateTweenUsingPositionArray panel) { return panel.transform.localPosition == panel.Positions[1]; }
 
 	// One or two fingers move in a straight line over ten frames.
 	static void Gesture (Vector2 from0, Vector2 to0, Vector2? from1, Vector2? to1)

@@ -115,9 +115,7 @@ public static class Scenes
 		Button ("single", menu.LevelScreenBottomBar.transform, n => menu.OnLevelPlayPressed ());
 		GameObject practice = Button ("practice", menu.LevelScreenBottomBar.transform, n => menu.OnSandBoxPressed ());
 		menu.LevelsMap.gameObject.AddComponent<ScrollRect> ();
-		GameObject[] levels = Enumerable.Range (1, GameConstants.LEVELS_IN_BUILD).Select (i => Make ("Level" + i, menu.LevelsMap.transform)).ToArray ();
-		foreach (GameObject level in levels)
-			level.AddComponent<Button> ();
+		GameObject[] levels = Enumerable.Range (1, GameConstants.LEVELS_IN_BUILD).Select (i => Make ("Level" + i, menu.LevelsMap.transform).AddComponent<Button> ().gameObject).ToArray ();
 		Buttons["level"] = new Press { Target = n => levels[n - 1], Handler = n => menu.OnLevelSelected (n) };
 		Button ("buycoins", menu.CoinsFinishDialogue.transform, n => menu.OnBuyCoinsButtonClick ());
 		LevelUpScript levelUp = menu.LevelUp.gameObject.AddComponent<LevelUpScript> ();

@@ -53,7 +53,7 @@ public class BattleTests : GameTest
 		Find<GameplayUIController> ().SetResult (false, null);
 		Do ("tap next", "wait 1");
 		Assert.Equal ("Menus", Engine.LoadedScene);
-		Assert.True (Shown (Find<MainMenuManager> ().LevelsMap));
+		Assert.True (Host.Shown (Find<MainMenuManager> ().LevelsMap));
 		Do ("tap go", "wait 1");
 		Assert.Equal ("Menus", Engine.LoadedScene);
 		GameConstants.IsFromNextButton = false;
@@ -61,7 +61,7 @@ public class BattleTests : GameTest
 		Do ("wait 1");
 		Find<GameplayUIController> ().SetResult (false, null);
 		Do ("tap menu", "wait 1");
-		Assert.True (Shown (Find<MainMenuManager> ().MainMenuBottomBar));
+		Assert.True (Host.Shown (Find<MainMenuManager> ().MainMenuBottomBar));
 		Assert.False (GameConstants.IsFromNextButton);
 	}
 

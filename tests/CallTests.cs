@@ -109,10 +109,10 @@ public class CallTests : GameTest
 		MainMenuManager menu = Find<MainMenuManager> ();
 		menu.OnLevelUpScreen ();
 		Engine.Run (0.5f);
-		Assert.True (Shown (menu.LevelUp));
+		Assert.True (Host.Shown (menu.LevelUp));
 		Assert.Equal ("1", menu.LevelUp.GetComponent<LevelUpScript> ().LevelText.text);
 		Do ("tap levelupok", "wait 0.5");
-		Assert.False (Shown (menu.LevelUp));
+		Assert.False (Host.Shown (menu.LevelUp));
 	}
 
 	[Fact]

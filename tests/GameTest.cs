@@ -46,8 +46,6 @@ public abstract class GameTest
 
 	protected static string Text (string name) { return UnityEngine.Object.FindObjectsOfType<Text> ().First (t => t.name == name).text; }
 
-	protected static bool Shown (AnimateTweenUsingPositionArray panel) { return panel.transform.localPosition == panel.Positions[1]; }
-
 	// Taps each box once, waiting out the half-second lock between taps.
 	protected static void PlaceBoxes (int first, int count)
 	{

@@ -8,14 +8,14 @@ public class MenuTests : GameTest
 	public void PlayOpensTheLevelScreenAndBackReturnsToTheMainMenu ()
 	{
 		MainMenuManager menu = Find<MainMenuManager> ();
-		Assert.True (Shown (menu.MainMenuBottomBar));
+		Assert.True (Host.Shown (menu.MainMenuBottomBar));
 		Assert.Equal ("level can't be pressed now\n", Do ("tap level 3"));
 		Do ("tap play", "wait 1");
-		Assert.True (Shown (menu.LevelScreenBottomBar));
-		Assert.False (Shown (menu.MainMenuBottomBar));
+		Assert.True (Host.Shown (menu.LevelScreenBottomBar));
+		Assert.False (Host.Shown (menu.MainMenuBottomBar));
 		Do ("tap back", "wait 1");
-		Assert.True (Shown (menu.MainMenuBottomBar));
-		Assert.False (Shown (menu.LevelScreenBottomBar));
+		Assert.True (Host.Shown (menu.MainMenuBottomBar));
+		Assert.False (Host.Shown (menu.LevelScreenBottomBar));
 		Assert.Contains ("panels: TopBar, MainMenuBottomBar", Host.Look ());
 	}
 

@@ -13,7 +13,7 @@ public class RuleTests : GameTest
 		PlaceBoxes (2, 1);
 		Assert.Equal ("1", Text ("SelectedTroops"));
 		Engine.Run (0.5f);
-		Assert.True (Shown (Find<MainMenuManager> ().CoinsFinishDialogue));
+		Assert.True (Host.Shown (Find<MainMenuManager> ().CoinsFinishDialogue));
 		PlaceBoxes (1, 1);
 		Assert.Equal ("80", Text ("Coins"));
 
@@ -53,8 +53,8 @@ public class RuleTests : GameTest
 		Do ("tap vehicle 1", "wait 0.5");
 		Assert.Equal (0, TroopSelection.selectedTroopType);
 		MainMenuManager menu = Find<MainMenuManager> ();
-		Assert.True (Shown (menu.InAPPCoins));
-		Assert.False (Shown (menu.TroopSelectionScreen));
+		Assert.True (Host.Shown (menu.InAPPCoins));
+		Assert.False (Host.Shown (menu.TroopSelectionScreen));
 	}
 
 	[Fact]
@@ -110,11 +110,11 @@ public class RuleTests : GameTest
 			Do ("tap back", "wait 1");
 			Assert.Equal (0, backs);
 			Assert.True (MainMenuManager.isBackAllowed);
-			Assert.True (Shown (menu.MainMenuBottomBar));
+			Assert.True (Host.Shown (menu.MainMenuBottomBar));
 			Do ("tap back", "wait 1");
 			Assert.Equal (1, backs);
-			Assert.True (Shown (menu.MainMenuBottomBar));
-			Assert.False (Shown (menu.LevelScreenBottomBar));
+			Assert.True (Host.Shown (menu.MainMenuBottomBar));
+			Assert.False (Host.Shown (menu.LevelScreenBottomBar));
 		} finally {
 			MainMenuManager.OnBackPressedEvent -= count;
 		}

@@ -154,7 +154,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void LogException (Exception e, Object context)
+		public static void LogException (Exception e, Object context)
 		{
 			Debug.Log (e.GetType ().Name + ": " + e.Message + " (in " + (context == null ? "?" : context.GetType ().Name) + ")\n" + e.StackTrace);
 		}
