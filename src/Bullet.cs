@@ -9,9 +9,6 @@ public class Bullet : MonoBehaviour {
 	public float damage = 10.0f;
 	public float TimeOut = 3.0f;
 
-	void Start () {
-	}
-
 	void Update () {
 		if (target && target.gameObject.activeInHierarchy) {
 			transform.LookAt (target.position);

@@ -14,9 +14,6 @@ public class GameplayUIController : MonoBehaviour {
 
 	bool resultShown = false;
 
-	void Start () {
-	}
-
 	public void UpdatePlayerRemainingCount (int count) {
 		PlayerCount.text = string.Empty + count;
 	}
