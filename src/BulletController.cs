@@ -52,6 +52,9 @@ public class BulletController : MonoBehaviour {
 	
 	private void EnableMuzzle(Transform trans) {
 		if (Muzzle) {						
+			// A muzzle still out from the last shot goes back to the pool before the new one.
+			CancelInvoke("DestroyMuzzle");
+			DestroyMuzzle();
 			muzzl = PoolingSystem.Instance.InstantiateAPS(Muzzle.name, trans.position, trans.rotation);
 			
 			Invoke("DestroyMuzzle", 1f);
@@ -61,6 +64,7 @@ public class BulletController : MonoBehaviour {
 	public void DestroyMuzzle() {
 		if(muzzl) {
 			PoolingSystem.DestroyAPS(muzzl);
+			muzzl = null;
 		}
 	}
 }

@@ -11,11 +11,10 @@ public class CameraMovement : MonoBehaviour {
 	
 	public void HandleJoystickMovedEvent(Vector2 v) {
 		transform.Rotate(new Vector3(0, v.x * RotationSpeed, 0));
-		// A v.y of exactly zero takes the backward branch.
 		if(v.y > 0) {
 			transform.Translate(Vector3.forward * Time.deltaTime * MovementSpeed);
 		}
-		else {
+		else if(v.y < 0) {
 			transform.Translate(Vector3.back * Time.deltaTime * MovementSpeed);
 		}
 	}
@@ -36,7 +35,7 @@ public class CameraMovement : MonoBehaviour {
 	public void OnCameraUp(float factor) {
 		Transform camTrans = transform.FindChild("Main Camera").transform;
 		float angSpeed = UpdownSpeed * factor;
-		camTrans.Rotate(angSpeed, 0, 0, Space.World);
+		camTrans.Rotate(angSpeed, 0, 0);
 	}
 	
 	public void OnCameraDown(float factor) {

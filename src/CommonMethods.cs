@@ -348,9 +348,9 @@ public class CommonMethods
 
     public static float WrappedAngle(float angle)
     {
-        // Negative angles become 180 - angle, e.g. -30 gives 210.
+        // Negative angles are turned into 0 to 360, e.g. -30 gives 330.
         if (angle < 0.0f)
-            return (180.0f-angle);
+            return (360.0f+angle);
         else
             return angle;
     }

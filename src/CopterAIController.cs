@@ -9,15 +9,13 @@ public class CopterAIController : TroopAIController {
 
 	// Use this for initialization
 	void Start () {
-        // base.Start also starts the base StartAI, which here is the override, so this AI loop is
-        // started twice.
         base.Start ();
         troop			= GetComponent<CopterController> ();
 		info	= troop.info;
         StartCoroutine ( StartAI () );
 	}
 
-    protected override IEnumerator StartAI () {
+    protected new IEnumerator StartAI () {
 
         StartCoroutine ( base.StartAI ());
 

@@ -17,6 +17,7 @@ public class GameplayTutorial : MonoBehaviour
 	public GameObject		Camera;
 
 	private string	str;
+	private int		textCount;
 
 
 	/// <summary>
@@ -81,9 +82,8 @@ public class GameplayTutorial : MonoBehaviour
 
 		yield return new WaitForSeconds (5f);
 
-		// EndTutorial runs immediately, hiding the panel, so this final line is typed into a
-		// hidden panel.
-		StartCoroutine (AnimateText ("You Can Now Fight With Your Enemies More Efficiently"));
+		// The panel stays until the final line is typed and has been shown for 2 seconds.
+		yield return StartCoroutine (AnimateText ("You Can Now Fight With Your Enemies More Efficiently"));
 		EndTutorial ();
 	}
 
@@ -128,14 +128,15 @@ public class GameplayTutorial : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Types one character every 0.03 s, so 40 characters take about 1.2 s; concurrent calls share
-	/// str and interleave.
+	/// Types one character every 0.03 s, so 40 characters take about 1.2 s; a newer call stops an
+	/// older one from typing on.
 	/// </summary>
 	IEnumerator AnimateText (string strComplete)
 	{
 		int i = 0;
+		int count = ++textCount;
 		str = "";
-		while (i < strComplete.Length)
+		while (i < strComplete.Length && count == textCount)
 		{
 			str += strComplete[i++];
 			textmesh.text = str;

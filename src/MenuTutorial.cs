@@ -5,6 +5,7 @@ using System.Collections;
 public class MenuTutorial : MonoBehaviour {
 
 	string str = "";
+	int textCount;
 	public Text textmesh;
 	public GameObject TutorialPanel;
 	public GameObject SoldierPanelBlocker;
@@ -199,14 +200,15 @@ public class MenuTutorial : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Types one character every 0.03 s, so a 20-character line takes about 0.6 s. Overlapping
-	/// calls share str and both write to the text.
+	/// Types one character every 0.03 s, so a 20-character line takes about 0.6 s. A newer call
+	/// stops an older one from typing on.
 	/// </summary>
 	IEnumerator AnimateText(string strComplete )
 	{
 		int i=0;
+		int count = ++textCount;
 		str = string.Empty;
-		while( i < strComplete.Length )
+		while( i < strComplete.Length && count == textCount )
 		{
 			str += strComplete[i++];
 			textmesh.text = str ;

@@ -39,6 +39,7 @@ public class Rocket : MonoBehaviour {
 	}
 	
 	void Fired(){
+		index = 0;
 		Invoke("KillObject", TimeOut);
 	}
 	

@@ -44,9 +44,10 @@ public class RocketController : MonoBehaviour {
 	}
 	void EnableMuzzle (Transform trans) {
 		if (Muzzle){
+			// A muzzle still out from the last shot goes back to the pool before the new one.
+			CancelInvoke("DestroyMuzzle");
+			DestroyMuzzle();
 			muzzl = PoolingSystem.Instance.InstantiateAPS(Muzzle.name, trans.position, trans.rotation);
-			// Only the latest muzzle is tracked; a second shot within one second replaces muzzl
-			// before the first is returned.
 			Invoke("DestroyMuzzle",1.0F);
 		}
 	}
@@ -54,6 +55,7 @@ public class RocketController : MonoBehaviour {
 	public void DestroyMuzzle(){
 		if (muzzl) {
 			PoolingSystem.DestroyAPS(muzzl);
+			muzzl = null;
 		}
 	}
 }

@@ -137,12 +137,10 @@ public class SoldierAIController : TroopAIController {
 			((SoldierController)troop).StartFiringAnimation ();
 
 		//start to shot the bullets
-		StartCoroutine (base.StartShooting (firingDuration));
+		yield return StartCoroutine (base.StartShooting (firingDuration));
 
 		//finish the animation
 		((SoldierController)troop).StopFiringAnimation ();
-		// The firing animation is switched off right after the base coroutine is started, not
-		// after firing ends.
 		yield return new WaitForEndOfFrame ();
 	}
 

@@ -163,9 +163,7 @@ public class TankAIController : TroopAIController {
 
 				//rotate the turret toward the air target
 				Quaternion q = Quaternion.LookRotation (Target.transform.position - Turret.position);
-				// q.x, q.y and q.z are quaternion components, not Euler angles, so the result is
-				// not a direct yaw toward the target.
-				q.eulerAngles = new Vector3 (q.x, q.y + factor, q.z);
+				q.eulerAngles = new Vector3 (q.eulerAngles.x, q.eulerAngles.y + factor, q.eulerAngles.z);
 				// Slerp by LookAtSpeed * deltaTime turns the turret gradually over frames.
 				Turret.transform.rotation = Quaternion.Slerp (Turret.transform.rotation, q, LookAtSpeed * Time.deltaTime);
 				return;

@@ -43,12 +43,12 @@ public class TouchCamera2 : MonoBehaviour
     /// <summary>
     /// The camera can't go beyond this x range.
     /// </summary>
-    public float minX = 10f, maxX = 10f;
+    public float minX = -10f, maxX = 10f;
 
     /// <summary>
     /// The camera can't go beyond this y range.
     /// </summary>
-    public float minY = 10f, maxY = 10f;
+    public float minY = -10f, maxY = 10f;
 
     /// <summary>
     /// The camera can't go beyond this z2 range.
@@ -97,9 +97,9 @@ public class TouchCamera2 : MonoBehaviour
         {
             // These overwrite any Inspector values, so orthographic limits set in the editor are
             // ignored at start.
-            minX = 10f;
+            minX = -10f;
             maxX = 10f;
-            minY = 10f;
+            minY = -10f;
             maxY = 10f;
             minZ2 = 10f;
             maxZ2 = 60f;
@@ -244,8 +244,6 @@ public class TouchCamera2 : MonoBehaviour
 
                     transform.position += new Vector3(translationX, 0, translationZ);
 
-                    // With the default min and max of 10 on x and y, 3D panning on x is pinned to
-                    // 10 unless limits are changed.
                     transform.position = new Vector3(
                         Mathf.Clamp(transform.position.x, minX, maxX),
                         Mathf.Clamp(transform.position.y, minY, maxY),

@@ -46,10 +46,9 @@ public class TroopSelection : MonoBehaviour
     {
         int countLoop = 0;
 
-        // Waits at most four one-second ticks for the menu ad, and stops early if the manager
-        // reports no ad available. The manager is looked up every pass, so it must exist while
-        // this runs.
-        while (((!FindObjectOfType<TapdaqManager>().getIsMainMenuAdLoaded() && countLoop<4)&& FindObjectOfType<TapdaqManager>().isAdAvailable==true))
+        // Waits at most four one-second ticks for the menu ad, and stops early if there is no
+        // manager or it reports no ad available.
+        while ((FindObjectOfType<TapdaqManager>() != null && (!FindObjectOfType<TapdaqManager>().getIsMainMenuAdLoaded() && countLoop<4)&& FindObjectOfType<TapdaqManager>().isAdAvailable==true))
         {
            
             yield return new WaitForSeconds(1);

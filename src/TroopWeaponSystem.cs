@@ -22,8 +22,7 @@ public class TroopWeaponSystem : MonoBehaviour {
 
 	public void FireBullet (Transform target) {
 
-		// With the || test, a non-null array always takes this branch, even when it is empty.
-		if (bullets != null || bullets.Length > 0) {
+		if (bullets != null && bullets.Length > 0) {
 			//fire all bullets which are configured
 			foreach (BulletController bullet in bullets) {
 				bullet.FireBullet (target, damage, accuracy);
@@ -37,7 +36,7 @@ public class TroopWeaponSystem : MonoBehaviour {
 	public void FireRocket (Transform target) {
 
 		//if we got rocket controller play-back rocket
-		if (rockets != null || rockets.Length > 0) {
+		if (rockets != null && rockets.Length > 0) {
 
 			//fire all rocket contorller which is added
 			foreach (RocketController rocket in rockets) {

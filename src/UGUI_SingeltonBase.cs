@@ -36,9 +36,9 @@ public class UGUI_SingeltonBase<T> : MonoBehaviour where T: UnityEngine.Componen
 	{
 		DontDestroyOnLoad(gameObject);
 		
-		// The first instance to wake survives across scene loads; any later copy destroys its own
-		// GameObject.
-		if(_instance == null)
+		// The first instance to wake, or the one Instance already found, survives across scene
+		// loads; any later copy destroys its own GameObject.
+		if(_instance == null || _instance == this)
 		{
 			_instance = this as T;
 		}

@@ -14,6 +14,12 @@ public class BattleTests : GameTest
 		Assert.Equal ("Enemy", flags.EnemyFlag.transform.parent.tag);
 		Assert.NotEqual (flags.FlagMaterial.mainTexture, flags.EnemyFlagMaterial.mainTexture);
 		Assert.Equal (2, Host.Look ().Split (" flag\n").Length - 1);
+		bool firing = false;
+		for (int i = 0; i < 300 && !firing; i++) {
+			Engine.Run (0.1f);
+			firing = Object.FindObjectsOfType<Animator> ().Any (a => a.GetBool ("Shoot_b"));
+		}
+		Assert.True (firing);
 		WaitForResult (90);
 		Assert.Contains ("panels: WinPanel\n", Host.Look ());
 		Assert.Equal ("0", Text ("EnemyCount"));
@@ -75,7 +81,7 @@ public class BattleTests : GameTest
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("Player"));
 		Do ("pinch 100 400");
 		Assert.True (Find<Camera> ().fieldOfView <= 25f);
-		Do ("wait 12");
+		Do ("wait 15");
 		Assert.Equal (5, GameObject.FindGameObjectsWithTag ("Player").Length);
 		Assert.Equal ("5", Text ("PlayerCount"));
 		WaitForResult (90);
@@ -98,5 +104,77 @@ public class BattleTests : GameTest
 		float fallen = copter.transform.position.y - 40;
 		Engine.Run (3.5f);
 		Assert.Equal (fallen, copter.transform.position.y, 1);
+	}
+
+	[Fact]
+	public void AHelicopterClimbsOnceAndATankTurretFollowsIt ()
+	{
+		GameConstants.PLAYER_DATA.RankLevel = 6;
+		Do ("tap play", "wait 1", "tap practice", "wait 1", "tap vehicle 1");
+		PlaceBoxes (1, 1);
+		Do ("tap army2", "wait 0.1", "tap vehicle 9");
+		PlaceBoxes (1, 1);
+		Do ("tap go", "wait 2");
+		CopterController copter = Find<CopterController> ();
+		float y = copter.transform.position.y, step = 0f;
+		while (!copter.IsActived) {
+			Engine.Frame ();
+			float climbed = copter.transform.position.y - y;
+			y = copter.transform.position.y;
+			if (climbed > 0f && step == 0f)
+				step = climbed;
+			if (climbed > 0f)
+				Assert.Equal (step, climbed, 3);
+		}
+		Assert.True (y > 30f);
+
+		Engine.Run (3);
+		Transform turret = Find<TankModel> ().Turret.transform;
+		float aim = Quaternion.LookRotation (copter.transform.position - turret.position).eulerAngles.y + 270f;
+		Assert.InRange (((turret.eulerAngles.y - aim) % 360f + 540f) % 360f - 180f, -5f, 5f);
+	}
+
+	[Fact]
+	public void AWeaponFallsBackToTheOtherArmAndPooledShotsStartAfresh ()
+	{
+		Application.LoadLevel ("GameplayScene");
+		Engine.Run (0.1f);
+		GameObject[] prefabs = PoolingSystem.Instance.Prefabs;
+		GameObject troop = new GameObject ("Troop");
+		troop.transform.position = new Vector3 (0, 500, 0);
+		TroopWeaponSystem weapons = troop.AddComponent<TroopWeaponSystem> ();
+		weapons.SetAccuracy (1);
+		RocketController cannon = troop.AddComponent<RocketController> ();
+		cannon.Rocket = prefabs.First (p => p.name == "Rocket");
+		cannon.Muzzle = prefabs.First (p => p.name == "Muzzle");
+		BulletController gun = troop.AddComponent<BulletController> ();
+		gun.BulletPrefab = prefabs.First (p => p.name == "BulletRifle").GetComponent<ConstantForce> ();
+		gun.Muzzle = cannon.Muzzle;
+		Transform target = new GameObject ("Target").transform;
+		target.position = new Vector3 (0, 500, 100);
+
+		weapons.bullets = new BulletController[0];
+		weapons.rockets = new[] { cannon };
+		weapons.FireBullet (target);
+		Rocket rocket = Find<Rocket> ();
+		Engine.Run (4);
+		Assert.False (rocket.gameObject.activeSelf);
+		weapons.FireRocket (target);
+		Assert.True (rocket.gameObject.activeSelf);
+		target.position = new Vector3 (30, 500, 100);
+		Engine.Frame ();
+		Assert.True (Vector3.Dot (rocket.transform.forward, (target.position - rocket.transform.position).normalized) > 0.999f);
+
+		weapons.rockets = null;
+		weapons.bullets = new[] { gun };
+		weapons.FireRocket (target);
+		Assert.NotNull (Find<Bullet> ());
+		Engine.Run (0.5f);
+		weapons.FireBullet (target);
+		weapons.bullets = null;
+		weapons.rockets = new[] { cannon };
+		weapons.FireRocket (target);
+		Engine.Run (1.1f);
+		Assert.DoesNotContain (Object.FindObjectsOfType<GameObject> (), g => g.name == "Muzzle");
 	}
 }

@@ -43,6 +43,14 @@ public class CameraTests : GameTest
 	[Fact]
 	public void TouchCamera2PansAndZoomsInBothProjections ()
 	{
+		GameObject top = new GameObject ("TopCamera");
+		top.AddComponent<Camera> ().orthographicSize = 10;
+		top.AddComponent<TouchCamera2> ().isOrthographic = true;
+		Engine.Frame ();
+		Do ("drag 640 360 620 340");
+		Assert.Equal (2f, top.transform.position.x, 3);
+		Assert.Equal (2f, top.transform.position.y, 3);
+
 		Battle ();
 		TouchCamera2 touch = Find<TouchCamera2> ();
 		Camera cam = touch.GetComponentInChildren<Camera> ();
@@ -88,16 +96,17 @@ public class CameraTests : GameTest
 		holder.HandleJoystickMovedEvent (new Vector2 (0, 1));
 		Assert.Equal (start.z + Time.deltaTime, holder.transform.position.z, 4);
 		holder.HandleJoystickMovedEvent (new Vector2 (0, 0));
-		Assert.Equal (start.z, holder.transform.position.z, 4);
+		Assert.Equal (start.z + Time.deltaTime, holder.transform.position.z, 4);
 		holder.HandleJoystickMovedEvent (new Vector2 (10, -1));
 		Assert.Equal (10f, holder.transform.eulerAngles.y, 2);
 
 		holder.OnCameraLeft (-0.5f);
 		Assert.Equal (350f, holder.transform.eulerAngles.y, 2);
-		holder.OnCameraRight (0.25f);
-		Assert.Equal (0f, holder.transform.eulerAngles.y, 2);
 		holder.OnCameraUp (10);
 		Assert.Equal (38f, cam.localEulerAngles.x, 2);
+		Assert.Equal (0f, cam.localEulerAngles.z, 2);
+		holder.OnCameraRight (0.25f);
+		Assert.Equal (0f, holder.transform.eulerAngles.y, 2);
 		holder.OnCameraDown (-10);
 		Assert.Equal (35f, cam.localEulerAngles.x, 2);
 	}

@@ -32,6 +32,14 @@ public class MenuTests : GameTest
 		Assert.Equal ("0", Text ("SelectedTroops"));
 		Assert.Empty (GameConstants.PlayerSelectedTroops);
 		Assert.Equal (500, CommonMethods.GetPlayerDate ().PlayerCoins);
+
+		TroopSelection selection = Find<TroopSelection> ();
+		Object.Destroy (Find<TapdaqManager> ().gameObject);
+		Engine.Frame ();
+		selection.gameObject.SetActive (false);
+		selection.waitingBG.SetActive (true);
+		selection.gameObject.SetActive (true);
+		Assert.False (selection.waitingBG.activeSelf);
 	}
 
 	[Fact]
