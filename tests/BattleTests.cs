@@ -88,14 +88,20 @@ public class BattleTests : GameTest
 		Assert.Equal (1, PreferenceManager.GetCompletedTutorialGameplay ());
 	}
 
+	// One troop a side in practice, at a rank that unlocks the helicopters.
+	static void PracticeOneAgainstOne (string army1, string army2)
+	{
+		GameConstants.PLAYER_DATA.RankLevel = 6;
+		Do ("tap play", "wait 1", "tap practice", "wait 1", "tap " + army1);
+		PlaceBoxes (1, 1);
+		Do ("tap army2", "wait 0.1", "tap " + army2);
+		PlaceBoxes (1, 1);
+	}
+
 	[Fact]
 	public void AHelicopterKilledWhileClimbingFallsAndStaysDown ()
 	{
-		GameConstants.PLAYER_DATA.RankLevel = 6;
-		Do ("tap play", "wait 1", "tap practice", "wait 1", "tap vehicle 9");
-		PlaceBoxes (1, 1);
-		Do ("tap army2", "wait 0.1", "tap soldier 1");
-		PlaceBoxes (1, 1);
+		PracticeOneAgainstOne ("vehicle 9", "soldier 1");
 		Do ("tap go", "wait 7");
 		CopterController copter = Find<CopterController> ();
 		Assert.InRange (copter.transform.position.y, 5f, 30f);
@@ -109,11 +115,7 @@ public class BattleTests : GameTest
 	[Fact]
 	public void AHelicopterClimbsOnceAndATankTurretFollowsIt ()
 	{
-		GameConstants.PLAYER_DATA.RankLevel = 6;
-		Do ("tap play", "wait 1", "tap practice", "wait 1", "tap vehicle 1");
-		PlaceBoxes (1, 1);
-		Do ("tap army2", "wait 0.1", "tap vehicle 9");
-		PlaceBoxes (1, 1);
+		PracticeOneAgainstOne ("vehicle 1", "vehicle 9");
 		Do ("tap go", "wait 2");
 		CopterController copter = Find<CopterController> ();
 		float y = copter.transform.position.y, step = 0f;
@@ -121,10 +123,11 @@ public class BattleTests : GameTest
 			Engine.Frame ();
 			float climbed = copter.transform.position.y - y;
 			y = copter.transform.position.y;
-			if (climbed > 0f && step == 0f)
-				step = climbed;
-			if (climbed > 0f)
+			if (climbed > 0f) {
+				if (step == 0f)
+					step = climbed;
 				Assert.Equal (step, climbed, 3);
+			}
 		}
 		Assert.True (y > 30f);
 
