@@ -16,7 +16,7 @@ public static class Host
 		Engine.Reset ();
 		Engine.AddScene ("Menus", Scenes.Menus);
 		Engine.AddScene ("GameplayScene", Scenes.Gameplay);
-		GameConstants.PLAYER_DATA = CommonMethods.GetPlayerDate ();
+		GameConstants.PLAYER_DATA = CommonMethods.GetPlayerData ();
 		Application.LoadLevel ("Menus");
 		Engine.Frame ();
 	}

@@ -71,16 +71,16 @@ public class CommonMethods
 
 
 
-    // Save Player Date
-    public static void SetPlayerDate(PlayerGameData playerdata)
+    // Save Player Data
+    public static void SetPlayerData(PlayerGameData playerdata)
     {
-        // Progress is stored as one JSON string; GetPlayerDate must read it back in the same
+        // Progress is stored as one JSON string; GetPlayerData must read it back in the same
         // shape.
         String playerDataJson = JsonController.GetJSONFromObject(playerdata);
         PreferenceManager.SetPlayerData(playerDataJson);
     }
 
-    public static PlayerGameData GetPlayerDate()
+    public static PlayerGameData GetPlayerData()
     {
         String playerDataJson = PreferenceManager.GetPlayerData();
         PlayerGameData playerdata = JsonController.GetValueFromJSON<PlayerGameData>(playerDataJson);

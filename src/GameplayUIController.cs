@@ -40,7 +40,7 @@ public class GameplayUIController : MonoBehaviour {
 			PreferenceManager.SetCompletedTutorialGameplay (1);
 		if (win && Constant.CURRENT_LVL == GameConstants.PLAYER_DATA.PlayerLevel && GameConstants.PLAYER_DATA.PlayerLevel < GameConstants.LEVELS_IN_BUILD) {
 			GameConstants.PLAYER_DATA.PlayerLevel++;
-			CommonMethods.SetPlayerDate (GameConstants.PLAYER_DATA);
+			CommonMethods.SetPlayerData (GameConstants.PLAYER_DATA);
 		}
 	}
 }

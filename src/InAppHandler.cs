@@ -20,6 +20,6 @@ public class InAppHandler {
 		if (troopSelection != null)
 			troopSelection.setCoinsCountText ();
 		else
-			CommonMethods.SetPlayerDate (GameConstants.PLAYER_DATA);
+			CommonMethods.SetPlayerData (GameConstants.PLAYER_DATA);
 	}
 }

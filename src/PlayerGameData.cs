@@ -1,5 +1,5 @@
 /// <summary>
-/// The player's progress, saved as one JSON string by CommonMethods.SetPlayerDate. A new player
+/// The player's progress, saved as one JSON string by CommonMethods.SetPlayerData. A new player
 /// starts at level 1 and rank 1.
 /// </summary>
 [System.Serializable]

@@ -120,7 +120,7 @@ public class TroopSelection : MonoBehaviour
     {
         CoinsCount.text = string.Empty + GameConstants.PLAYER_DATA.PlayerCoins;
         IAPCoinsCount.text = string.Empty + GameConstants.PLAYER_DATA.PlayerCoins; ;
-        CommonMethods.SetPlayerDate(GameConstants.PLAYER_DATA);
+        CommonMethods.SetPlayerData(GameConstants.PLAYER_DATA);
     }
 
     public void setRankText(string id)

@@ -25,7 +25,7 @@ public class BattleTests : GameTest
 		Assert.Equal ("0", Text ("EnemyCount"));
 		Assert.Equal (Text ("PlayerCount"), Text ("Survivors"));
 		Assert.Equal (2, GameConstants.PLAYER_DATA.PlayerLevel);
-		Assert.Equal (2, CommonMethods.GetPlayerDate ().PlayerLevel);
+		Assert.Equal (2, CommonMethods.GetPlayerData ().PlayerLevel);
 	}
 
 	[Fact]
@@ -44,7 +44,7 @@ public class BattleTests : GameTest
 		WaitForResult (120);
 		GameplayUIController ui = Find<GameplayUIController> ();
 		Assert.True (ui.WinPanel.activeSelf || ui.FailPanel.activeSelf);
-		Assert.Equal (1, CommonMethods.GetPlayerDate ().PlayerLevel);
+		Assert.Equal (1, CommonMethods.GetPlayerData ().PlayerLevel);
 	}
 
 	[Fact]

@@ -31,7 +31,7 @@ public class MenuTests : GameTest
 		Assert.Equal ("500", Text ("Coins"));
 		Assert.Equal ("0", Text ("SelectedTroops"));
 		Assert.Empty (GameConstants.PlayerSelectedTroops);
-		Assert.Equal (500, CommonMethods.GetPlayerDate ().PlayerCoins);
+		Assert.Equal (500, CommonMethods.GetPlayerData ().PlayerCoins);
 
 		TroopSelection selection = Find<TroopSelection> ();
 		Object.Destroy (Find<TapdaqManager> ().gameObject);

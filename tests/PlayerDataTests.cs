@@ -17,7 +17,7 @@ public class PlayerDataTests
 	[Fact]
 	public void SavedPlayerDataComesBackFromTheFileAndANewPlayerStartsAtLevelOne ()
 	{
-		PlayerGameData fresh = CommonMethods.GetPlayerDate ();
+		PlayerGameData fresh = CommonMethods.GetPlayerData ();
 		Assert.Equal (1, fresh.PlayerLevel);
 		Assert.Equal (1, fresh.RankLevel);
 		Assert.True (fresh.PlayerCoins >= 5 * 50);
@@ -25,9 +25,9 @@ public class PlayerDataTests
 		fresh.PlayerLevel = 7;
 		fresh.PlayerFlagID = 3;
 		fresh.SubtractCoins (120);
-		CommonMethods.SetPlayerDate (fresh);
+		CommonMethods.SetPlayerData (fresh);
 		PlayerPrefs.Load (file);
-		PlayerGameData saved = CommonMethods.GetPlayerDate ();
+		PlayerGameData saved = CommonMethods.GetPlayerData ();
 		Assert.Equal (7, saved.PlayerLevel);
 		Assert.Equal (3, saved.PlayerFlagID);
 		Assert.Equal (fresh.PlayerCoins, saved.PlayerCoins);
@@ -36,7 +36,7 @@ public class PlayerDataTests
 	[Fact]
 	public void ACoinOfferCreditsThePackOnlyWhenTheStoreAnswersPaid ()
 	{
-		GameConstants.PLAYER_DATA = CommonMethods.GetPlayerDate ();
+		GameConstants.PLAYER_DATA = CommonMethods.GetPlayerData ();
 		int coins = GameConstants.PLAYER_DATA.PlayerCoins;
 		BillingStore.SetAnswerPaid (false);
 		new GameObject ().AddComponent<InAppUIManager> ().Coins_Offer2 ();
@@ -49,6 +49,6 @@ public class PlayerDataTests
 			BillingStore.SetAnswerPaid (false);
 		}
 		Assert.Equal (coins + InAppHandler.PackCoins[1], GameConstants.PLAYER_DATA.PlayerCoins);
-		Assert.Equal (coins + InAppHandler.PackCoins[1], CommonMethods.GetPlayerDate ().PlayerCoins);
+		Assert.Equal (coins + InAppHandler.PackCoins[1], CommonMethods.GetPlayerData ().PlayerCoins);
 	}
 }
