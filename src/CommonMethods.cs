@@ -115,14 +115,14 @@ public class CommonMethods
         }
     }
 
-    public static void pauseMenuMusic(bool flag)
+    public static void pauseMenuMusic(bool pause)
     {
         GameObject backgroundMusic = GameObject.FindGameObjectWithTag("BGMusic");
         // Unlike handleSound, quietly returns when no BGMusic object exists.
         if (backgroundMusic == null) {
             return;
         }
-        if (flag)
+        if (pause)
         {
             if (backgroundMusic.GetComponent<AudioSource>().isPlaying)
             {

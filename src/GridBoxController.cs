@@ -6,7 +6,7 @@ public class GridBoxController : MonoBehaviour
     public int IsOccupied;
     public int BoxID =1;
     private bool canClick;
-    private TroopSelection troopSelectiobObj;
+    private TroopSelection troopSelectionObj;
     private GridBoxManager GridBoxManagerObj;
     public AudioSource buttonClick;
     private TroopInfo troopInfoObj;
@@ -16,7 +16,7 @@ public class GridBoxController : MonoBehaviour
     void Start()
     {
         canClick = true;
-        troopSelectiobObj = FindObjectOfType<TroopSelection>();
+        troopSelectionObj = FindObjectOfType<TroopSelection>();
         GridBoxManagerObj = FindObjectOfType<GridBoxManager>();
     }
 
@@ -58,7 +58,7 @@ public class GridBoxController : MonoBehaviour
                 {
                     IsOccupied = 1;
                     GridBoxManagerObj.setSelectedTroopsCount(GridBoxManagerObj.getSelectedTroopsCount() + 1);
-                    troopSelectiobObj.setSelectedTroopText(GridBoxManagerObj.getSelectedTroopsCount());
+                    troopSelectionObj.setSelectedTroopText(GridBoxManagerObj.getSelectedTroopsCount());
                     GridBoxManagerObj.setBoxData(BoxID, IsOccupied);
                     buttonClick.Play();
                 }
@@ -69,7 +69,7 @@ public class GridBoxController : MonoBehaviour
                 {
                     IsOccupied = 0;
                     GridBoxManagerObj.setSelectedTroopsCount(GridBoxManagerObj.getSelectedTroopsCount() - 1);
-                    troopSelectiobObj.setSelectedTroopText(GridBoxManagerObj.getSelectedTroopsCount());
+                    troopSelectionObj.setSelectedTroopText(GridBoxManagerObj.getSelectedTroopsCount());
                     GridBoxManagerObj.setBoxData(BoxID, IsOccupied);
                     buttonClick.Play();
                 }
@@ -81,13 +81,13 @@ public class GridBoxController : MonoBehaviour
             {
                 IsOccupied = 0;
                 GridBoxManagerObj.setSelectedTroopsCount(GridBoxManagerObj.getSelectedTroopsCount() - 1);
-                troopSelectiobObj.setSelectedTroopText(GridBoxManagerObj.getSelectedTroopsCount());
+                troopSelectionObj.setSelectedTroopText(GridBoxManagerObj.getSelectedTroopsCount());
                 GridBoxManagerObj.setBoxData(BoxID, IsOccupied);
                 buttonClick.Play();
             }
         }
 
-        troopSelectiobObj.setCoinsCountText(GameConstants.PLAYER_DATA.PlayerCoins);
+        troopSelectionObj.setCoinsCountText(GameConstants.PLAYER_DATA.PlayerCoins);
     }
 
     /// <summary>

@@ -87,9 +87,9 @@ public class GridBoxManager : MonoBehaviour {
 		return selectedTroopsCount;
 	}
 
-	public void setSelectedTroopsCount(int id)
+	public void setSelectedTroopsCount(int count)
 	{
-		selectedTroopsCount = id;
+		selectedTroopsCount = count;
 	}
 
      public void setTroopPrices()
@@ -116,10 +116,10 @@ public class GridBoxManager : MonoBehaviour {
         return totalTroopCapacity;
     }
 
-    public void setTotalTroopCapacity(int id)
+    public void setTotalTroopCapacity(int capacity)
     {
-		totalTroopCapacity = id;
-		troopSelectionObj.setTotalTroopText(id);
+		totalTroopCapacity = capacity;
+		troopSelectionObj.setTotalTroopText(capacity);
     }
 
     public void setMaxTroopCapacity()
@@ -143,9 +143,9 @@ public class GridBoxManager : MonoBehaviour {
 		return 0;
 	}
 
-    public void setBoxData(int id, int Isoccupied)
+    public void setBoxData(int id, int isOccupied)
     {
-        if (Isoccupied == 0)
+        if (isOccupied == 0)
         {
 
             // Index 1 is the first child Image; index 0 is the box's own Image if it has one. The

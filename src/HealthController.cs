@@ -39,9 +39,9 @@ public class HealthController : MonoBehaviour
 	/// <summary>
 	/// Sets current and maximum together; TotalHealth reads zero until this is called.
 	/// </summary>
-	public void setHealth(float healthh)
+	public void setHealth(float newHealth)
 	{
-		health = healthh;
+		health = newHealth;
 		totalHealth = health;
 	}
 

@@ -61,9 +61,9 @@ public class MainMenuManager : UGUI_SingeltonBase<MainMenuManager>
 	string LevelsType;
 	int SelectedEpisode;
 
-	public void SetIgnoreInput(bool flag)
+	public void SetIgnoreInput(bool ignore)
 	{
-		ignoreInput = flag;
+		ignoreInput = ignore;
 	}
 
 	void hideTapdaqAd()

@@ -18,7 +18,7 @@ public class MenuTutorial : MonoBehaviour {
 	public GameObject Vehicles;
 	public bool ForcePlayTutorial = false;
 	public bool ForceDisableTutorial = false;
-	bool flag = false;
+	bool goPromptShown = false;
 
 	/// <summary>
 	/// ForceDisableTutorial wins over ForcePlayTutorial: it marks the tutorial done and returns
@@ -82,7 +82,7 @@ public class MenuTutorial : MonoBehaviour {
 		MainMenuManager.OnPlayPressedEvent += OnPlayButtonPressed;
 		MainMenuManager.OnSinglePlayerPressedEvent += OnSinglePlayerButtonPressed;
 		MainMenuManager.OnLevelPressedEvent += OnLevelButtonPressed;
-		TroopSelection.OnOnSoldierPressedEvent += OnSoldierButtonPressed;
+		TroopSelection.OnSoldierPressedEvent += OnSoldierButtonPressed;
 		GridBoxController.OnTroopsPressedEvent += TroopsSelected;
 		TroopSelection.OnGoPressedEvent += EndTutorial;
 	}
@@ -92,7 +92,7 @@ public class MenuTutorial : MonoBehaviour {
 		MainMenuManager.OnPlayPressedEvent -= OnPlayButtonPressed;
 		MainMenuManager.OnSinglePlayerPressedEvent -= OnSinglePlayerButtonPressed;
 		MainMenuManager.OnLevelPressedEvent -= OnLevelButtonPressed;
-		TroopSelection.OnOnSoldierPressedEvent -= OnSoldierButtonPressed;
+		TroopSelection.OnSoldierPressedEvent -= OnSoldierButtonPressed;
 		GridBoxController.OnTroopsPressedEvent -= TroopsSelected;
 		TroopSelection.OnGoPressedEvent -= EndTutorial;
 	}
@@ -161,7 +161,7 @@ public class MenuTutorial : MonoBehaviour {
 
 	/// <summary>
 	/// Can fire once per troop placed. Cancelling first stops the looping hand tween before the
-	/// move to Go. The flag makes the Go prompt text start only once.
+	/// move to Go. goPromptShown makes the Go prompt text start only once.
 	/// </summary>
 	void TroopsSelected()
 	{
@@ -171,11 +171,11 @@ public class MenuTutorial : MonoBehaviour {
 			LeanTween.cancel(Hand);
 			LeanTween.moveLocal(Hand, new Vector3(367, -228, 0), 0.5f);
 			GoButton.GetComponent<Button>().enabled = true;
-			if(!flag)
+			if(!goPromptShown)
 			{
 
 				StartCoroutine(AnimateText("Press The GO Button To Fight The Enemy Soldiers" ));
-				flag = true;
+				goPromptShown = true;
 			}
 
 		}

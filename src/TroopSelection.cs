@@ -27,7 +27,7 @@ public class TroopSelection : MonoBehaviour
 
     public static bool IsArmy1 = false;
 
-    public static event System.Action OnOnSoldierPressedEvent = delegate { };
+    public static event System.Action OnSoldierPressedEvent = delegate { };
     public static event System.Action OnGoPressedEvent = delegate { };
     public Sprite A1SelectedSprite;
     public Sprite A1unSelectedSprite;
@@ -98,19 +98,19 @@ public class TroopSelection : MonoBehaviour
 	
 	}
 
-	public void setSelectedTroopText(int id)
+	public void setSelectedTroopText(int count)
 	{	
-		selectedTroops.text = string.Empty + id;
+		selectedTroops.text = string.Empty + count;
 	}
 
-	public void setTotalTroopText(int id)
+	public void setTotalTroopText(int count)
 	{	
-		totalTroops.text = string.Empty + id;
+		totalTroops.text = string.Empty + count;
 	}
 
-    public void setCoinsCountText(float id)
+    public void setCoinsCountText(float coins)
     {
-        CoinsCount.text = string.Empty + id;
+        CoinsCount.text = string.Empty + coins;
         // The float value just written is overwritten right away from PLAYER_DATA. This call also
         // saves player data on every coin refresh.
         setCoinsCountText();
@@ -123,9 +123,9 @@ public class TroopSelection : MonoBehaviour
         CommonMethods.SetPlayerData(GameConstants.PLAYER_DATA);
     }
 
-    public void setRankText(string id)
+    public void setRankText(string title)
     {
-        Rank.text = id;
+        Rank.text = title;
     }
 
     public void setRankImage(Sprite img)
@@ -150,7 +150,7 @@ public class TroopSelection : MonoBehaviour
             selectedTroopID = id;
             isTroopSelected = true;
             gridBoxManagerObj.setOutlineOnSelectedTroop(false);
-            OnOnSoldierPressedEvent();
+            OnSoldierPressedEvent();
         }
     }
 
@@ -198,12 +198,12 @@ public class TroopSelection : MonoBehaviour
         }
         return true;
     }
-    public void IsSandBoxMode(bool flag)
+    public void IsSandBoxMode(bool enable)
     {
 
 
         
-        if (flag)
+        if (enable)
         {  SandBoxArmies.SetActive(true);
             GridArmy2.SetActive(false);
             IsSandBoxFlag = true;

@@ -12,8 +12,8 @@ public class TroopWeaponSystem : MonoBehaviour {
 	private float damage = 10f;
 	private float accuracy = 10f;
 
-	public void SetDamage (float damge) {
-		damage = damge;
+	public void SetDamage (float newDamage) {
+		damage = newDamage;
 	}
 
 	public void SetAccuracy (float acc) {
