@@ -34,7 +34,7 @@ public class BulletController : MonoBehaviour {
 			obj.GetComponent<Rigidbody>().velocity = obj.transform.forward * Speed;
 		}
 				
-		Bullet script = obj.gameObject.GetComponent<Bullet>();
+		Bullet script = obj.GetComponent<Bullet>();
 		script.damage = damage;
 		// Random.value lies in [0,1), so accuracy works as a probability: 0.8 homes four shots in
 		// five, and 1 or more always homes.

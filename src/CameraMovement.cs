@@ -33,7 +33,7 @@ public class CameraMovement : MonoBehaviour {
 	}
 	
 	public void OnCameraUp(float factor) {
-		Transform camTrans = transform.FindChild("Main Camera").transform;
+		Transform camTrans = transform.FindChild("Main Camera");
 		float angSpeed = UpdownSpeed * factor;
 		camTrans.Rotate(angSpeed, 0, 0);
 	}
@@ -41,7 +41,7 @@ public class CameraMovement : MonoBehaviour {
 	public void OnCameraDown(float factor) {
 		float angSpeed = UpdownSpeed * factor;
 		
-		(transform.FindChild("Main Camera")).transform.Rotate(new Vector3(angSpeed, 0, 0));
+		transform.FindChild("Main Camera").Rotate(new Vector3(angSpeed, 0, 0));
 	}
 	
 	/// <summary>

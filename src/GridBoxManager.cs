@@ -74,11 +74,11 @@ public class GridBoxManager : MonoBehaviour {
 	{
 		for(int i = 0; i < gridLength; i++)
 		{
-			GridArray[i] = Instantiate(SingleBoxPrefab) as GameObject;
+			GridArray[i] = Instantiate(SingleBoxPrefab);
 			GridArray[i].GetComponent<GridBoxController>().BoxID= i+1;
 			GridArray[i].GetComponent<GridBoxController>().IsOccupied= 0;
 			GridArray[i].transform.parent = SingleBoxContainer.transform;
-			GridArray[i].transform.localScale = new Vector3(1f,1f,1f);
+			GridArray[i].transform.localScale = Vector3.one;
 
 		}
 	}
@@ -96,18 +96,17 @@ public class GridBoxManager : MonoBehaviour {
     {
         if(!TroopSelection.IsSandBoxFlag)
         {
-            TroopItem[] troopItemsArr = FindObjectsOfType<TroopItem>();
             for (int i=0; i < soldiers.Length; i++)
             {
                 // troopPrices holds the soldier prices first and then the vehicles: with 5
                 // soldiers, vehicle 1's price goes in slot 5. It must have at least
                 // soldiers.Length + vehicles.Length entries.
-                troopPrices[i].text = string.Empty + soldiers[i].GetComponent<TroopItem>().troopInfo.DeployCost;
+                troopPrices[i].text = string.Empty + soldiers[i].troopInfo.DeployCost;
             }
         int vehicleStartIndex = soldiers.Length;
         for (int i = vehicleStartIndex; i < vehicleStartIndex+vehicles.Length; i++)
         {
-            troopPrices[i].text = string.Empty + vehicles[(i-vehicleStartIndex)].GetComponent<TroopItem>().troopInfo.DeployCost;
+            troopPrices[i].text = string.Empty + vehicles[i-vehicleStartIndex].troopInfo.DeployCost;
         }
         }
 	}
@@ -174,7 +173,6 @@ public class GridBoxManager : MonoBehaviour {
             tempTroopInfo.PositionIndex = id;
             
             SelectedBoxesList.Add(tempTroopInfo);
-            tempTroopInfo = null;
         }
         else if (TroopSelection.selectedTroopType == 1)
         {
@@ -182,8 +180,6 @@ public class GridBoxManager : MonoBehaviour {
             TroopInfo tempTroopInfo = new TroopInfo(vehicles[TroopSelection.selectedTroopID - 1].troopInfo);
             tempTroopInfo.PositionIndex = id;
             SelectedBoxesList.Add(tempTroopInfo);
-
-            tempTroopInfo = null;
 
         }
         setGridDataToConstants();

@@ -25,11 +25,11 @@ public class RocketController : MonoBehaviour {
 				rock.transform.LookAt(target);
 				// A targeted rocket gets an impulse-free force for one step, while an untargeted
 				// one gets its velocity set directly.
-				rock.GetComponent<Rigidbody>().AddForce((rock.transform.forward) * Speed);
+				rock.GetComponent<Rigidbody>().AddForce(rock.transform.forward * Speed);
 			} else {
 				rock.GetComponent<Rigidbody>().velocity = rock.transform.forward * Speed;
 			}		
-		Rocket rocket = rock.gameObject.GetComponent<Rocket>();
+		Rocket rocket = rock.GetComponent<Rocket>();
 		rocket.damage = damage;
 		if (UnityEngine.Random.value < accuracy){
 			rocket.target = target;

@@ -79,11 +79,11 @@ public class TouchCamera : MonoBehaviour
 				Vector2 newTouchVector = newTouchPositions[0] - newTouchPositions[1];
 				float newTouchDistance = newTouchVector.magnitude;
 
-				transform.position += transform.TransformDirection ((Vector3)(((Vector2)(oldTouchPositions[0] + oldTouchPositions[1]) - screen) * GetComponent<Camera>().orthographicSize / screen.y));
+				transform.position += transform.TransformDirection (((Vector2)(oldTouchPositions[0] + oldTouchPositions[1]) - screen) * GetComponent<Camera>().orthographicSize / screen.y);
 
 				// The cross product over both lengths is the sine of the turn angle; dividing by
-				// 0.0174532925 turns radians into degrees.
-				transform.localRotation *= Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1, 1)) / 0.0174532925f));
+				// Deg2Rad turns radians into degrees.
+				transform.localRotation *= Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1, 1)) / Mathf.Deg2Rad));
 
 				// Spreading the fingers makes scale below 1 and zooms in; 100 px to 200 px halves
 				// the size.

@@ -119,7 +119,7 @@ public class TroopSelection : MonoBehaviour
     public  void setCoinsCountText()
     {
         CoinsCount.text = string.Empty + GameConstants.PLAYER_DATA.PlayerCoins;
-        IAPCoinsCount.text = string.Empty + GameConstants.PLAYER_DATA.PlayerCoins; ;
+        IAPCoinsCount.text = string.Empty + GameConstants.PLAYER_DATA.PlayerCoins;
         CommonMethods.SetPlayerData(GameConstants.PLAYER_DATA);
     }
 
@@ -131,7 +131,7 @@ public class TroopSelection : MonoBehaviour
     public void setRankImage(Sprite img)
     {
 
-        RankImage.GetComponent<Image>().sprite = img;
+        RankImage.sprite = img;
     }
 
     public void FillXPBar(float amount)
