@@ -91,13 +91,13 @@ public class GridBoxController : MonoBehaviour
     }
 
     /// <summary>
-    /// id 0 charges the deploy cost of the selected troop, any other id refunds this box's price.
-    /// It returns true without touching coins in sandbox, and also when the free-army rule applies,
-    /// which sets IsFreeArmyFlag. That rule needs MinimumCoinsMechanism on, a current level below
-    /// the player's level and fewer than MinimumCoinsLimit coins, e.g. 49 coins with the default
-    /// 50.
+    /// action 0 charges the deploy cost of the selected troop, any other action refunds this box's
+    /// price. It returns true without touching coins in sandbox, and also when the free-army rule
+    /// applies, which sets IsFreeArmyFlag. That rule needs MinimumCoinsMechanism on, a current level
+    /// below the player's level and fewer than MinimumCoinsLimit coins, e.g. 49 coins with the
+    /// default 50.
     /// </summary>
-    public bool checkCash(int id)
+    public bool checkCash(int action)
     {
         if (TroopSelection.IsSandBoxFlag)
             return true;
@@ -106,7 +106,7 @@ public class GridBoxController : MonoBehaviour
 			TroopSelection.IsFreeArmyFlag = true;
             return true;
         }
-        if (id == 0)
+        if (action == 0)
         {
             if (TroopSelection.selectedTroopType == 0)
             {

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs that no button reaches, called as the game's other code would call them.
+// Game code that no button reaches, called as the game's other code would call it.
 public class CallTests : GameTest
 {
 	static IEnumerator AfterSync (MonoBehaviour owner, Action done)
