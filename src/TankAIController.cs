@@ -163,7 +163,7 @@ public class TankAIController : TroopAIController {
 
 				//rotate the turret toward the air target
 				Quaternion q = Quaternion.LookRotation (Target.transform.position - Turret.position);
-				q.eulerAngles = new Vector3 (q.eulerAngles.x, q.eulerAngles.y + factor, q.eulerAngles.z);
+				q.eulerAngles += new Vector3 (0, factor, 0);
 				// Slerp by LookAtSpeed * deltaTime turns the turret gradually over frames.
 				Turret.transform.rotation = Quaternion.Slerp (Turret.transform.rotation, q, LookAtSpeed * Time.deltaTime);
 				return;
